@@ -76,14 +76,16 @@ namespace i8024W_Basic_Info_Tests
         }
 
         [Fact]
-        public void OutOfRangeValueIsRefusedUntilTheNextGoodWrite()
+        public void OutOfRangeOrNonNumericValueIsRefusedUntilTheNextGoodWrite()
         {
-            string[][] refused = { new[] { "0", "11" }, new[] { "1", "-1" }, new[] { "2", "40000" }, new[] { "3", "-1" } };
+            string range = "Output Data out of range", notNumber = "Output Data is not a valid number";
+            string[][] refused = { new[] { "0", "11", range }, new[] { "1", "-1", range }, new[] { "2", "40000", range },
+                new[] { "3", "-1", range }, new[] { "0", "", notNumber }, new[] { "2", "abc", notNumber } };
             Output(0, 1, 2, "100");
-            foreach (string[] typeAndValue in refused)
+            foreach (string[] typeValueAndMessage in refused)
             {
-                Output(0, 1, int.Parse(typeAndValue[0]), typeAndValue[1]);
-                Assert.Equal("Output Data out of range", Control<StatusBar>("sBar").Text);
+                Output(0, 1, int.Parse(typeValueAndMessage[0]), typeValueAndMessage[1]);
+                Assert.Equal(typeValueAndMessage[2], Control<StatusBar>("sBar").Text);
                 Assert.Equal(100, pac8024W.VoltageOut_Hex_Readback(0, 1));
             }
             Output(0, 1, 2, "200");

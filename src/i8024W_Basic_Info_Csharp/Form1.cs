@@ -280,6 +280,22 @@ namespace i8024W_Basic_Info_Csharp
 		{
 			Int16 wSlot = (Int16)cboSlotIndex.SelectedIndex;
 			Int16 wCh = (Int16)cboChIndex.SelectedIndex ;
+			float fData ;
+			Int32 iData ;
+
+			// With no slot or channel chosen there is no card to write to, so nothing is written.
+			if (wSlot < 0 || wCh < 0)
+			{
+				return ;
+			}
+
+			// The conversions below throw on text that is not a number, or for the Hex types on one
+			// beyond Int32, so such text gets a status message instead.
+			if (cboRange.SelectedIndex >= 0 && !(cboRange.SelectedIndex < 2 ? Single.TryParse(txtAO.Text, out fData) : Int32.TryParse(txtAO.Text, out iData)))
+			{
+				sBar.Text = "Output Data is not a valid number" ;
+				return ;
+			}
 
 			// Case numbers follow the order of typeStr, so reordering those strings changes which
 			// output call runs.
@@ -288,8 +304,7 @@ namespace i8024W_Basic_Info_Csharp
 
 				case 0://Voltage(+/- 10.0)(unit: V)
 				{
-					// Convert.ToSingle parses with the current culture and throws FormatException
-					// on text that is not a number.
+					// Convert.ToSingle parses with the current culture, as Single.TryParse above does.
 					if (Convert.ToSingle(txtAO.Text) > 10 || Convert.ToSingle(txtAO.Text) < -10 )
 					{
 						sBar.Text = "Output Data out of range" ;

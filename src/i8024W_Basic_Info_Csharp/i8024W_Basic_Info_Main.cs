@@ -106,14 +106,22 @@ namespace i8024W_Basic_Info_Csharp
 
             // Index order must match the item order in the XAML lists: Voltage, Current, Voltage
             // (Hex), Current (Hex).
-            switch (cbx[ch].SelectedIndex)
+            try
             {
-                case 0: pac8024W.VoltageOut(slot, ch, float.Parse(txt[ch].Text)); break;
-                case 1: pac8024W.CurrentOut(slot, ch, float.Parse(txt[ch].Text)); break;
-                // The Hex modes parse the text as a decimal short, so an entry outside -32768 to
-                // 32767 or a non-numeric one throws before anything is written.
-                case 2: pac8024W.VoltageOut_Hex(slot, ch, short.Parse(txt[ch].Text)); break;
-                case 3: pac8024W.CurrentOut_Hex(slot, ch, short.Parse(txt[ch].Text)); break;
+                switch (cbx[ch].SelectedIndex)
+                {
+                    case 0: pac8024W.VoltageOut(slot, ch, float.Parse(txt[ch].Text)); break;
+                    case 1: pac8024W.CurrentOut(slot, ch, float.Parse(txt[ch].Text)); break;
+                    // The Hex modes parse the text as a decimal short, so an entry outside -32768 to
+                    // 32767 or a non-numeric one throws before anything is written.
+                    case 2: pac8024W.VoltageOut_Hex(slot, ch, short.Parse(txt[ch].Text)); break;
+                    case 3: pac8024W.CurrentOut_Hex(slot, ch, short.Parse(txt[ch].Text)); break;
+                }
+            }
+            // Such an entry gets a status message instead of ending the app.
+            catch (Exception ex) when (ex is FormatException || ex is OverflowException)
+            {
+                Status_txt.Text = "Invalid Output Data!!";
             }
         }
 
