@@ -280,8 +280,6 @@ namespace i8024W_Basic_Info_Csharp
 		{
 			Int16 wSlot = (Int16)cboSlotIndex.SelectedIndex;
 			Int16 wCh = (Int16)cboChIndex.SelectedIndex ;
-			float fData ;
-			Int32 iData ;
 
 			// With no slot or channel chosen there is no card to write to, so nothing is written.
 			if (wSlot < 0 || wCh < 0)
@@ -291,7 +289,7 @@ namespace i8024W_Basic_Info_Csharp
 
 			// The conversions below throw on text that is not a number, or for the Hex types on one
 			// beyond Int32, so such text gets a status message instead.
-			if (cboRange.SelectedIndex >= 0 && !(cboRange.SelectedIndex < 2 ? Single.TryParse(txtAO.Text, out fData) : Int32.TryParse(txtAO.Text, out iData)))
+			if (cboRange.SelectedIndex >= 0 && !(cboRange.SelectedIndex < 2 ? Single.TryParse(txtAO.Text, out _) : Int32.TryParse(txtAO.Text, out _)))
 			{
 				sBar.Text = "Output Data is not a valid number" ;
 				return ;
