@@ -12,7 +12,7 @@ namespace pac8024WNet
     {
         public static short LibVersion()
         {
-            return LANNOTRA.pac_i8024W_GetLibVersion();
+            return NativeMethods.pac_i8024W_GetLibVersion();
         }
 
         public static string LibDate()
@@ -20,7 +20,7 @@ namespace pac8024WNet
             // The native call fills a caller-owned buffer, so 32 bytes must cover the whole date
             // string; a shorter buffer would let the driver write past it.
             byte[] b = new byte[32];
-            LANNOTRA.pac_i8024W_GetLibDate(b);
+            NativeMethods.pac_i8024W_GetLibDate(b);
             // Every byte of the buffer is decoded, so unused trailing zero bytes come back as NUL
             // characters in the string rather than being trimmed.
             return AscArr2Str(b);
@@ -28,42 +28,42 @@ namespace pac8024WNet
 
         public static short Init(short slot)
         {
-            return LANNOTRA.pac_i8024W_Initial(slot);
+            return NativeMethods.pac_i8024W_Initial(slot);
         }
 
         public static short FirmwareVersion(short slot)
         {
-            return LANNOTRA.pac_i8024W_GetFirmwareVersion(slot);
+            return NativeMethods.pac_i8024W_GetFirmwareVersion(slot);
         }
 
         public static void VoltageOut_Hex(short slot, short ch, short hData)
         {
-            LANNOTRA.pac_i8024W_VoltageOut_Hex(slot, ch, hData);
+            NativeMethods.pac_i8024W_VoltageOut_Hex(slot, ch, hData);
         }
 
         public static void VoltageOut(short slot, short ch, float fData)
         {
-            LANNOTRA.pac_i8024W_VoltageOut(slot, ch, fData);
+            NativeMethods.pac_i8024W_VoltageOut(slot, ch, fData);
         }
 
         public static void CurrentOut(short slot, short ch, float fData)
         {
-            LANNOTRA.pac_i8024W_CurrentOut(slot, ch, fData);
+            NativeMethods.pac_i8024W_CurrentOut(slot, ch, fData);
         }
 
         public static void CurrentOut_Hex(short slot, short ch, short hData)
         {
-            LANNOTRA.pac_i8024W_CurrentOut_Hex(slot, ch, hData);
+            NativeMethods.pac_i8024W_CurrentOut_Hex(slot, ch, hData);
         }
 
         public static float VoltageOut_Readback(short slot, short ch)
         {
-            return LANNOTRA.pac_i8024W_VoltageOut_Readback(slot, ch);
+            return NativeMethods.pac_i8024W_VoltageOut_Readback(slot, ch);
         }
 
         public static float CurrentOut_Readback(short slot, short ch)
         {
-            return LANNOTRA.pac_i8024W_CurrentOut_Readback(slot, ch);
+            return NativeMethods.pac_i8024W_CurrentOut_Readback(slot, ch);
         }
 
         /// <summary>
@@ -72,12 +72,12 @@ namespace pac8024WNet
         /// </summary>
         public static short VoltageOut_Hex_Readback(short slot, short ch)
         {
-            return (short)LANNOTRA.pac_i8024W_VoltageOut_Hex_Readback(slot, ch);
+            return (short)NativeMethods.pac_i8024W_VoltageOut_Hex_Readback(slot, ch);
         }
 
         public static short CurrentOut_Hex_Readback(short slot, short ch)
         {
-            return (short)LANNOTRA.pac_i8024W_CurrentOut_Hex_Readback(slot, ch);
+            return (short)NativeMethods.pac_i8024W_CurrentOut_Hex_Readback(slot, ch);
         }
 
         static string AscArr2Str(byte[] b)
@@ -96,17 +96,17 @@ namespace pac8024WNet
 
         public static void Voltage_Gain(short slot, short ch, ref int vMax, ref int vMin)
         {
-            LANNOTRA.pac_i8024W_ReadVoltageGain(slot, ch, ref vMax, ref vMin);
+            NativeMethods.pac_i8024W_ReadVoltageGain(slot, ch, ref vMax, ref vMin);
         }
 
         public static void Current_Gain(short slot, short ch, ref int iMax, ref int iMin)
         {
-            LANNOTRA.pac_i8024W_ReadCurrentGain(slot, ch, ref iMax, ref iMin);
+            NativeMethods.pac_i8024W_ReadCurrentGain(slot, ch, ref iMax, ref iMin);
         }
 
         public static void ReadGainOffsetInfo(int slot, int ch, int type, ref float gain, ref float offset)
         {
-            LANNOTRA.pac_i8024_ReadGainOffsetInfo(slot, ch, type, ref gain, ref offset);
+            NativeMethods.pac_i8024_ReadGainOffsetInfo(slot, ch, type, ref gain, ref offset);
         }
 
 
@@ -114,7 +114,7 @@ namespace pac8024WNet
         /// Holds the P/Invoke declarations; every entry point is loaded from the x64 UWP build of
         /// the driver DLL, so the app must run as x64.
         /// </summary>
-        private class LANNOTRA
+        private class NativeMethods
         {
             [DllImport("pac_i8024W_UWP_x64.dll")]
             public static extern short pac_i8024W_GetLibVersion();
