@@ -309,8 +309,8 @@ namespace i8024W_Basic_Info_Csharp
 						return ;
 					}
 
-					pac8024W.VoltageOut((Int16)cboSlotIndex.SelectedIndex,
-						(Int16)cboChIndex.SelectedIndex,
+					pac8024W.VoltageOut(wSlot,
+						wCh,
 						Convert.ToSingle(txtAO.Text)) ;
 
 					// Clears any earlier out-of-range message once a write has gone through.
@@ -327,8 +327,8 @@ namespace i8024W_Basic_Info_Csharp
 						return ;
 					}
 
-					pac8024W.CurrentOut((Int16)cboSlotIndex.SelectedIndex,
-						(Int16)cboChIndex.SelectedIndex,
+					pac8024W.CurrentOut(wSlot,
+						wCh,
 						Convert.ToSingle(txtAO.Text)) ;
 
 					sBar.Text = "" ;
@@ -346,8 +346,8 @@ namespace i8024W_Basic_Info_Csharp
 						return ;
 					}
 
-					pac8024W.VoltageOut_Hex((Int16)cboSlotIndex.SelectedIndex,
-						(Int16)cboChIndex.SelectedIndex,
+					pac8024W.VoltageOut_Hex(wSlot,
+						wCh,
 						Convert.ToInt16(txtAO.Text)) ;
 
 					sBar.Text = "" ;
@@ -362,8 +362,8 @@ namespace i8024W_Basic_Info_Csharp
 						return ;
 					}
 
-					pac8024W.CurrentOut_Hex((Int16)cboSlotIndex.SelectedIndex,
-						(Int16)cboChIndex.SelectedIndex,
+					pac8024W.CurrentOut_Hex(wSlot,
+						wCh,
 						Convert.ToInt16(txtAO.Text)) ;
 
 					sBar.Text = "" ;
