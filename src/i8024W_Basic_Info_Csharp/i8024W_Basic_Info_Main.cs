@@ -16,11 +16,11 @@ namespace i8024W_Basic_Info_Csharp
             Suspending += OnSuspending;
         }
 
-        protected override void OnLaunched(Windows.ApplicationModel.Activation.LaunchActivatedEventArgs e)
+        protected override void OnLaunched(LaunchActivatedEventArgs e)
         {
             // On a relaunch the existing Frame is reused, so only the first launch wires the
             // navigation-failure handler.
-            Frame rootFrame = Window.Current.Content as Windows.UI.Xaml.Controls.Frame;
+            Frame rootFrame = Window.Current.Content as Frame;
             if (rootFrame == null)
             {
                 rootFrame = new Frame();
